@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Through the SQL Server stand-in that stubs/with-db.sh starts on this machine.
+    /// Through the SQL Server stand-in that stubs/with-services.sh starts on this machine.
     /// </summary>
     public class DatabaseTests
     {

@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
-# Runs a command with the database the libraries need: a private MariaDB in a folder of its own
-# (a socket there, and 127.0.0.1:3307), loaded with db/schema.sql, and the SQL Server stand-in in
-# front of it on 127.0.0.1:1433. Both are stopped by their PID when the command ends.
-# Usage: bash stubs/with-db.sh COMMAND [ARGS...]
+# Runs a command with what the libraries need: a private MariaDB in a folder of its own (a socket
+# there, and 127.0.0.1:3307), loaded with db/schema.sql, the SQL Server stand-in in front of it on
+# 127.0.0.1:1433, and, when DISPLAY is not set, a virtual display (Xvfb picks a free number).
+# All are stopped by their PID when the command ends.
+# Usage: bash stubs/with-services.sh COMMAND [ARGS...]
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 run=$(mktemp -d)
@@ -23,7 +24,7 @@ for _ in $(seq 60); do
     mariadb --socket="$run/mariadb.sock" -uroot -e "SELECT 1" > /dev/null 2>&1 && break
     sleep 0.5
 done
-mariadb --socket="$run/mariadb.sock" -uroot < "$root/db/schema.sql"
+mariadb --socket="$run/mariadb.sock" -uroot --default-character-set=utf8mb4 < "$root/db/schema.sql"
 
 dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" 1433 \
     "Server=$run/mariadb.sock;Protocol=Unix;User ID=root" > "$run/sqlserver.log" 2>&1 &
@@ -32,5 +33,16 @@ for _ in $(seq 60); do
     (exec 3<> /dev/tcp/127.0.0.1/1433) 2> /dev/null && break
     sleep 0.5
 done
+
+if [ -z "${DISPLAY:-}" ]; then
+    Xvfb -displayfd 4 -nolisten tcp -screen 0 1280x1024x24 4> "$run/display" > "$run/xvfb.log" 2>&1 &
+    pids+=($!)
+    for _ in $(seq 60); do
+        [ -s "$run/display" ] && break
+        sleep 0.5
+    done
+    [ -s "$run/display" ] || { cat "$run/xvfb.log"; exit 1; }
+    export DISPLAY=":$(cat "$run/display")"
+fi
 
 "$@"
