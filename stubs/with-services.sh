@@ -14,34 +14,36 @@ stop() {
     rm -rf "$run"
 }
 trap stop EXIT
+# wait_for LOG COMMAND...: waits up to 30 s for COMMAND to succeed; if it never does, shows LOG and fails.
+wait_for() {
+    local log=$1
+    shift
+    for _ in $(seq 60); do
+        "$@" > /dev/null 2>&1 && return
+        sleep 0.5
+    done
+    cat "$log"
+    exit 1
+}
+port_open() { (exec 3<> "/dev/tcp/127.0.0.1/$1"); }
 
 dotnet build -v q -nologo "$root/stubs/SqlServer" > "$run/build.log" || { cat "$run/build.log"; exit 1; }
 mariadb-install-db --datadir="$run/data" --user=root > "$run/install.log" 2>&1
 mariadbd --no-defaults --datadir="$run/data" --socket="$run/mariadb.sock" --port=3307 \
     --bind-address=127.0.0.1 --user=root --pid-file="$run/mariadb.pid" > "$run/mariadb.log" 2>&1 &
 pids+=($!)
-for _ in $(seq 60); do
-    mariadb --socket="$run/mariadb.sock" -uroot -e "SELECT 1" > /dev/null 2>&1 && break
-    sleep 0.5
-done
+wait_for "$run/mariadb.log" mariadb --socket="$run/mariadb.sock" -uroot -e "SELECT 1"
 mariadb --socket="$run/mariadb.sock" -uroot --default-character-set=utf8mb4 < "$root/db/schema.sql"
 
 dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" 1433 \
     "Server=$run/mariadb.sock;Protocol=Unix;User ID=root" > "$run/sqlserver.log" 2>&1 &
 pids+=($!)
-for _ in $(seq 60); do
-    (exec 3<> /dev/tcp/127.0.0.1/1433) 2> /dev/null && break
-    sleep 0.5
-done
+wait_for "$run/sqlserver.log" port_open 1433
 
 if [ -z "${DISPLAY:-}" ]; then
     Xvfb -displayfd 4 -nolisten tcp -screen 0 1280x1024x24 4> "$run/display" > "$run/xvfb.log" 2>&1 &
     pids+=($!)
-    for _ in $(seq 60); do
-        [ -s "$run/display" ] && break
-        sleep 0.5
-    done
-    [ -s "$run/display" ] || { cat "$run/xvfb.log"; exit 1; }
+    wait_for "$run/xvfb.log" test -s "$run/display"
     export DISPLAY=":$(cat "$run/display")"
 fi
 
