@@ -36,6 +36,10 @@ namespace Tests
 
             check.SelectedCodeFromDataTable("ky_hieu", units, "dm_don_vi", "", "ma", "ten");
             Assert.Equal("", check.Get_Value_Ma() + check.Get_Value_Ten() + check.Get_Value_KyHieu());
+
+            units.Rows.Add("D'05", "Phòng Kế hoạch", "PKH", 1, 0);
+            check.SelectedCodeFromDataTable(units, "dm_don_vi", "D'05", "ma", "ten");
+            Assert.Equal("Phòng Kế hoạch", check.Get_Value_Ten());
         }
 
         [Fact]
@@ -109,6 +113,10 @@ namespace Tests
 
                 Forms.Click(form, "UncheckAll");
                 Assert.Empty(units.Select("chon = 1"));
+
+                Forms.Get<TextBox_AlphaNumeric>(form, "txtFind").Text = "P";
+                Forms.Click(form, "checkAll");
+                Assert.Equal(0, units.Rows[0]["chon"]);
             }
         }
 

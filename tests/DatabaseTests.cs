@@ -53,6 +53,9 @@ namespace Tests
                 fields.SelectedValue = "ten";
                 Forms.Get<TextBox_AlphaNumeric>(form, "txtFind").Text = "Tài";
                 Assert.Equal("DV03", Assert.Single(grid.Rows.Cast<DataGridViewRow>()).Cells["ma"].Value);
+
+                Forms.Get<TextBox_AlphaNumeric>(form, "txtFind").Text = "[";
+                Assert.Equal(0, grid.RowCount);
             }
         }
 
@@ -71,6 +74,14 @@ namespace Tests
 
             Assert.Equal(new[] { "DV04", "Khoa Công nghệ", "KCN" },
                          new[] { check.Get_Value_Ma(), check.Get_Value_Ten(), check.Get_Value_KyHieu() });
+
+            Forms.OnModal(form =>
+            {
+                Forms.Press(Forms.Get<gdvGridView>(form, "gdvSelect"), Keys.Return);
+                form.Close();
+            });
+            check.SelectedCodeFromDataTable(units, "dm_don_vi", "X", "ma", "ten");
+            Assert.Equal("DV02", check.Get_Value_Ma());
         }
     }
 }

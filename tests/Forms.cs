@@ -55,6 +55,15 @@ namespace Tests
                         .Invoke(form, new object[] { Keys.Enter });
         }
 
+        /// <summary>
+        /// A key pressed on a control, from its KeyDown event on.
+        /// </summary>
+        public static void Press(Control control, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                           .Invoke(control, new object[] { new KeyEventArgs(key) });
+        }
+
         public static T Get<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);

@@ -30,8 +30,10 @@ namespace Tests
             File.Delete(InBase("conn_a.xml"));
             try
             {
+                GlobalInforApplication.g_sPhone3 = "04.1.111.111";
                 config.CheckFileConfigExit("AppConfig.xml");
                 DataTable app = ReadConfiguration("appconfig.xml");
+                Assert.Equal("04.1.111.111", app.Select("name = 'g_sPhone3'")[0]["value"]);
                 Assert.Single(app.Select("key = 'Tiêu đề ngắn'"));
                 Assert.Equal(GlobalInforApplication.g_sDonvi2, app.Select("name = 'g_sDonvi2'")[0]["value"]);
                 Assert.Empty(app.Select("name = 'g_sServerName'"));

@@ -76,5 +76,14 @@ namespace BaseControlLib
                            Convert.ToInt32(row["width"]), Convert.ToBoolean(row["visible"]), true, "", "");
             }
         }
+
+        /// <summary>
+        /// A key that a KeyDown handler marked handled does not move the current cell, as on .NET
+        /// Framework, where the grid stops there; Mono's grid would go on to process it.
+        /// </summary>
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            return e.Handled || base.ProcessDataGridViewKey(e);
+        }
     }
 }

@@ -51,10 +51,10 @@ namespace SysToolSYRERIX
                 return;
             }
 
-            // sValue is put straight into the filter between single quotes, so a value with a
-            // quote in it breaks the expression and makes Select throw. Example: with sNameMa "Ma"
-            // and sValue "A1", the filter is "(Ma = 'A1')".
-            string filterExpress = "(" + sNameMa + " = '" + sValue + "')";
+            // sValue is put into the filter between single quotes, its own quotes doubled so they
+            // match literally. Example: with sNameMa "Ma" and sValue "A1", the filter is
+            // "(Ma = 'A1')".
+            string filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
             DataRow[] dRow = dtSource.Select(filterExpress);
             // Only the first matching row is used. Ma and Ten are set, but KyHieu keeps whatever
             // the previous call left in it.
@@ -78,6 +78,7 @@ namespace SysToolSYRERIX
             {
                 strValue_Ma = ""; strValue_Ten = "";
             }
+            frmselect.Dispose();
         }
 
 
@@ -99,7 +100,7 @@ namespace SysToolSYRERIX
                 return;
             }
 
-            string filterExpress = "(" + sNameMa + " = '" + sValue + "')";
+            string filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
             // sFilterDefa must be a complete DataTable filter expression, for example "Active =
             // 1". It is appended as it stands.
             if(sFilterDefa != "") filterExpress = filterExpress + " And " + sFilterDefa ;
@@ -123,6 +124,7 @@ namespace SysToolSYRERIX
             {
                 strValue_Ma = ""; strValue_Ten = "";
             }
+            frmselect.Dispose();
         }
 
         /// <summary>
@@ -146,8 +148,8 @@ namespace SysToolSYRERIX
                 }
                 string filterExpress = "";
                 if (sNameKyHieu == "")
-                    filterExpress = "(" + sNameMa + " = '" + sValue + "')";
-                else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue + "%')";
+                    filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
+                else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue.Replace("'", "''") + "%')";
                  
                 DataRow[] dRow = dtSource.Select(filterExpress);
                 if (dRow.Length > 0)
@@ -176,6 +178,7 @@ namespace SysToolSYRERIX
                     {
                         strValue_Ma = ""; strValue_Ten = ""; strValue_KyHieu = "";
                     }
+                    frmselect.Dispose();
                 
             }
             catch (Exception ex)
@@ -205,8 +208,8 @@ namespace SysToolSYRERIX
             }
             string filterExpress = "";
             if (sNameKyHieu == "")
-                filterExpress = "(" + sNameMa + " = '" + sValue + "')";
-            else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue + "%')";
+                filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
+            else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue.Replace("'", "''") + "%')";
 
             if (sFilterDefa != "") filterExpress = filterExpress + " And " + sFilterDefa;
 
@@ -234,6 +237,7 @@ namespace SysToolSYRERIX
             {
                 strValue_Ma = ""; strValue_Ten = ""; strValue_KyHieu = "" ;
             }
+            frmselect.Dispose();
         }
 
         /// <summary>
@@ -253,8 +257,8 @@ namespace SysToolSYRERIX
             }
             string filterExpress = "";
             if (sNameKyHieu == "")
-                filterExpress = "(" + sNameMa + " = '" + sValue + "')";
-            else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue + "%')";
+                filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
+            else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue.Replace("'", "''") + "%')";
 
             DataRow[] dRow = dtSource.Select(filterExpress);
             if (dRow.Length > 0)
@@ -269,14 +273,16 @@ namespace SysToolSYRERIX
                 // The grid row comes from the dialog and not from dtSource, so the row is looked
                 // up again by its code to return a real DataRow of dtSource.
                 sValue = dgRow.Cells[sNameMa].Value.ToString();
+                frmselect.Dispose();
 
-                filterExpress = "(" + sNameMa + " = '" + sValue + "')";
+                filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
                 DataRow[] drow = dtSource.Select(filterExpress);
                 if (drow.Length > 0) return drow[0];
                 else return null;
             }
             else
             {
+                frmselect.Dispose();
                 return null;
             }
         }
@@ -297,8 +303,8 @@ namespace SysToolSYRERIX
             }
             string filterExpress = "";
             if (sNameKyHieu == "")
-                filterExpress = "(" + sNameMa + " = '" + sValue + "')";
-            else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue + "%')";
+                filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
+            else filterExpress = "(" + sNameKyHieu + " LIKE '" + sValue.Replace("'", "''") + "%')";
 
             if (sFilterDefa != "") filterExpress = filterExpress + " And " + sFilterDefa;
 
@@ -313,7 +319,8 @@ namespace SysToolSYRERIX
             if (dgRow != null)
             {
                 sValue = dgRow.Cells[sNameMa].Value.ToString();
-                filterExpress = "(" + sNameMa + " = '" + sValue + "')";
+                frmselect.Dispose();
+                filterExpress = "(" + sNameMa + " = '" + sValue.Replace("'", "''") + "')";
 
                 DataRow[] drow = dtSource.Select(filterExpress);
                 if (drow.Length > 0) return drow[0];
@@ -321,6 +328,7 @@ namespace SysToolSYRERIX
             }
             else
             {
+                frmselect.Dispose();
                 return null;
             }
         }
@@ -396,7 +404,7 @@ namespace SysToolSYRERIX
                 if (strCodeValue.Trim() == "") return;
 
                 DataRow[] dr;
-                dr = dtSource.Select("(" + strNameFieldMa + " = '" + strCodeValue + "')");
+                dr = dtSource.Select("(" + strNameFieldMa + " = '" + strCodeValue.Replace("'", "''") + "')");
                 if (dr.Length > 0)
                     strValue_Ten = dr[0][strNameFieldTen].ToString().Trim();
 
@@ -425,7 +433,7 @@ namespace SysToolSYRERIX
                 if (strCodeValue.Trim() == "") return;
 
                 DataRow[] dr;
-                dr = dtSource.Select("(" + strNameFieldMa + " = '" + strCodeValue + "')");
+                dr = dtSource.Select("(" + strNameFieldMa + " = '" + strCodeValue.Replace("'", "''") + "')");
                 if (dr.Length > 0)
                 {
                     strValue_Ten = dr[0][strNameFieldTen].ToString().Trim();

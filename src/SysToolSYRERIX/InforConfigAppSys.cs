@@ -67,11 +67,9 @@ namespace SysToolSYRERIX
                     AddRowToDataTable("Tên chức danh chủ doanh nghiệp", "g_sChucvu2", "S", GlobalInforApplication.g_sChucvu2, "Thông tin doanh nghiệp", "Chức danh của người lãnh đạo đơn vị quản lý cấp 1, hiển thị trên các báo cáo");
                     AddRowToDataTable("Họ tên người chủ doanh nghiệp", "g_sThutruong2", "S", GlobalInforApplication.g_sThutruong2, "Thông tin doanh nghiệp", "Họ tên của người lãnh đạo đơn vị quản lý cấp 1, hiển thị trên các báo cáo");
                     AddRowToDataTable("Tên cửa hàng", "g_sDonvi3", "S", GlobalInforApplication.g_sDonvi3, "Thông tin đơn vị sử dụng", "Tên cửa hàng, hiển thị trên các báo cáo");
-                    // This key already exists under the organisation category, so this row is
-                    // skipped.
-                    AddRowToDataTable("Địa chỉ", "g_sAddress2", "S", GlobalInforApplication.g_sAddress2, "Thông tin đơn vị sử dụng", "Địa chỉ cửa hàng, hiển thị trên các báo cáo");
-                    AddRowToDataTable("Điện thoại", "g_sPhone2", "S", GlobalInforApplication.g_sAddress2, "Thông tin đơn vị sử dụng", "Số điện thoại liên hệ cửa hàng, hiển thị trên các báo cáo");
-                    AddRowToDataTable("Fax", "g_sFax3", "S", GlobalInforApplication.g_sFax3, "Thông tin đơn vị sử dụng", "Số fax liên hệ cửa hàng, hiển thị trên các báo cáo");
+                    AddRowToDataTable("Địa chỉ cửa hàng", "g_sAddress3", "S", GlobalInforApplication.g_sAddress3, "Thông tin đơn vị sử dụng", "Địa chỉ cửa hàng, hiển thị trên các báo cáo");
+                    AddRowToDataTable("Điện thoại cửa hàng", "g_sPhone3", "S", GlobalInforApplication.g_sPhone3, "Thông tin đơn vị sử dụng", "Số điện thoại liên hệ cửa hàng, hiển thị trên các báo cáo");
+                    AddRowToDataTable("Fax cửa hàng", "g_sFax3", "S", GlobalInforApplication.g_sFax3, "Thông tin đơn vị sử dụng", "Số fax liên hệ cửa hàng, hiển thị trên các báo cáo");
                     AddRowToDataTable("Tên chức vụ chủ cửa hàng", "g_sTenchucvu3", "S", GlobalInforApplication.g_sTenchucvu3, "Thông tin đơn vị sử dụng", "Chức vụ của người quản lý, hiển thị trên các báo cáo");
                     AddRowToDataTable("Tên chức danh chủ cửa hàng", "g_sChucvu3", "S", GlobalInforApplication.g_sChucvu3, "Thông tin đơn vị sử dụng", "Chức danh của người quản lý, hiển thị trên các báo cáo");
                     AddRowToDataTable("Họ tên người quản lý cửa hàng", "g_sThutruong3", "S", GlobalInforApplication.g_sThutruong3, "Thông tin đơn vị sử dụng", "Họ tên của người quản lý, hiển thị trên các báo cáo");

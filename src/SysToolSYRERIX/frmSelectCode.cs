@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
+using System.Text.RegularExpressions;
 
 using BaseControlLib;
 
@@ -24,6 +25,7 @@ namespace SysToolSYRERIX
         private bool m_fMultiSelection = false;
         private DataTable dtListFields = new DataTable();
         private DataTable dtSelectedSource = new DataTable();
+        private string m_sFilter = "(1=1)";
         private System.ComponentModel.IContainer components = null;
 
         public frmSelectCode(string ModeForm, ref DataTable tblSource, bool IsMultiSelection, bool IsResetSelection)
@@ -151,8 +153,12 @@ namespace SysToolSYRERIX
             }
             dtSelectedSource = tblSource;
             // An empty filter leaves any RowFilter already on the table's DefaultView in place.
-            // Typing in txtFind later replaces this filter rather than adding to it.
-            if (sFilter != "") dtSelectedSource.DefaultView.RowFilter = sFilter;
+            // Typing in txtFind later adds the search to this filter.
+            if (sFilter != "")
+            {
+                dtSelectedSource.DefaultView.RowFilter = sFilter;
+                m_sFilter = "(" + sFilter + ")";
+            }
             gdvSelect.DataSource = dtSelectedSource;
         }
 
@@ -185,12 +191,13 @@ namespace SysToolSYRERIX
                     {
                         // Moving the current cell up one row before closing offsets the row that
                         // Return would otherwise advance to, so the caller reads the row the user
-                        // was on. This is skipped when there is at most one row.
+                        // was on. This is skipped when there is at most one row. The first row has
+                        // no row above, so there the key is marked handled and the grid stays.
                         if (gdvSelect.RowCount > 1)
                         {
-                            // This throws when the current row is the first one (index -1). The
-                            // empty catch below swallows that, and the form then does not close.
-                            gdvSelect.CurrentCell = gdvSelect[0, gdvSelect.CurrentRow.Index - 1];
+                            if (gdvSelect.CurrentRow.Index > 0)
+                                gdvSelect.CurrentCell = gdvSelect[0, gdvSelect.CurrentRow.Index - 1];
+                            else e.Handled = true;
                         }
                         this.Close();
                     }
@@ -207,14 +214,16 @@ namespace SysToolSYRERIX
 
         private void txtFind_TextChanged(object sender, System.EventArgs e)
         {
-            String strFilter = "(1=1)";
-            // With no column chosen, the filter "(1=1)" shows every row.
+            String strFilter = m_sFilter;
+            // With no column chosen, the filter "(1=1)", or the caller's sFilter, shows every row
+            // the caller allows.
             if (cboListFields.Text.ToString().Trim() != "" && cboListFields.SelectedIndex >= 0)
             {
-                // The selected column name from sys_grid_config is put unquoted into the filter
-                // expression. Quotes in the search text are doubled so they match literally.
-                // Example: column code and text O'B give "(1=1) And (code Like '%O''B%')".
-                strFilter = strFilter + " And (" + cboListFields.SelectedValue.ToString().Trim() + " Like '%" + txtFind.Text.ToString().Trim().Replace("'", "''") + "%')";
+                // The selected column name from sys_grid_config is put in brackets into the filter
+                // expression. Quotes in the search text are doubled, and brackets and wildcards
+                // bracketed, so they match literally.
+                // Example: column code and text O'B give "(1=1) And ([code] Like '%O''B%')".
+                strFilter = strFilter + " And ([" + cboListFields.SelectedValue.ToString().Trim() + "] Like '%" + Regex.Replace(txtFind.Text.ToString().Trim().Replace("'", "''"), @"[\[\]*%]", "[$0]") + "%')";
             }
             dtSelectedSource.DefaultView.RowFilter = strFilter;
             gdvSelect.Refresh();
