@@ -89,10 +89,8 @@ namespace SysToolSYRERIX
                 cboListFields.Enabled = false;
                 txtFind.Enabled = false;
             }
-            dtSelectedSource = new DataTable();
             // The form binds the caller's table itself, not a copy, so checkbox edits and
-            // RowFilter changes are visible through the ref parameter after the dialog closes. The
-            // new DataTable on the line above is discarded.
+            // RowFilter changes are visible through the ref parameter after the dialog closes.
             dtSelectedSource = tblSource;
             gdvSelect.DataSource = dtSelectedSource;
         }
@@ -217,13 +215,13 @@ namespace SysToolSYRERIX
             String strFilter = m_sFilter;
             // With no column chosen, the filter "(1=1)", or the caller's sFilter, shows every row
             // the caller allows.
-            if (cboListFields.Text.ToString().Trim() != "" && cboListFields.SelectedIndex >= 0)
+            if (cboListFields.Text.Trim() != "" && cboListFields.SelectedIndex >= 0)
             {
                 // The selected column name from sys_grid_config is put in brackets into the filter
                 // expression. Quotes in the search text are doubled, and brackets and wildcards
                 // bracketed, so they match literally.
                 // Example: column code and text O'B give "(1=1) And ([code] Like '%O''B%')".
-                strFilter = strFilter + " And ([" + cboListFields.SelectedValue.ToString().Trim() + "] Like '%" + Regex.Replace(txtFind.Text.ToString().Trim().Replace("'", "''"), @"[\[\]*%]", "[$0]") + "%')";
+                strFilter = strFilter + " And ([" + cboListFields.SelectedValue.ToString().Trim() + "] Like '%" + Regex.Replace(txtFind.Text.Trim().Replace("'", "''"), @"[\[\]*%]", "[$0]") + "%')";
             }
             dtSelectedSource.DefaultView.RowFilter = strFilter;
             gdvSelect.Refresh();
