@@ -26,8 +26,7 @@ namespace SysToolSYRERIX
         /// </summary>
         public static void InitConfigGridDataTable(string file)
         {
-            AppDomain appDomain = AppDomain.CurrentDomain;
-            string strFilePath = appDomain.BaseDirectory + file;
+            string strFilePath = AppDomain.CurrentDomain.BaseDirectory + file;
             
             try
             {

@@ -26,8 +26,7 @@ namespace SysToolSYRERIX
 		public void CheckFileConfigExit(string file)
 		{
 			file = file.ToLower();
-			AppDomain appDomain = AppDomain.CurrentDomain;
-			string strFilePath = appDomain.BaseDirectory + file;
+			string strFilePath = AppDomain.CurrentDomain.BaseDirectory + file;
             bool isFileExists = System.IO.File.Exists(strFilePath);
 			if(!isFileExists)
 			{   // create file if not exit
@@ -136,8 +135,7 @@ namespace SysToolSYRERIX
 		/// </summary>
 		public void GetVarFromXML(string file)
 		{	
-			AppDomain appDomain = AppDomain.CurrentDomain;
-			string strFilePath = appDomain.BaseDirectory + file;
+			string strFilePath = AppDomain.CurrentDomain.BaseDirectory + file;
 			try
 			{
                 this.dsDataSet	 = new DataSet();
