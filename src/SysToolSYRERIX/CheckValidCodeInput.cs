@@ -340,15 +340,15 @@ namespace SysToolSYRERIX
         {
             try
             {
-                bool flag = false;
+                bool isColumnExists = false;
                 for (int i = 0; i < Table.Columns.Count; i++)
                     if (Table.Columns[i].ColumnName == ColumnName)
                     {
-                        flag = true;
+                        isColumnExists = true;
                         break;
                     }
 
-                return flag;
+                return isColumnExists;
             }
             catch (Exception ex)
             {
@@ -364,16 +364,16 @@ namespace SysToolSYRERIX
         {
             try
             {
-                bool flag = false;
+                bool isColumnExists = false;
                 ColumnName = ColumnName.ToLower().Trim();
                 for (int i = 0; i < dtRows.Table.Columns.Count; i++)
                     if (dtRows.Table.Columns[i].ColumnName.ToLower().Trim() == ColumnName)
                     {
-                        flag = true;
+                        isColumnExists = true;
                         break;
                     }
 
-                return flag;
+                return isColumnExists;
             }
             catch (Exception ex)
             {
